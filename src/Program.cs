@@ -1,0 +1,14 @@
+using System;
+using System.Windows.Forms;
+
+namespace OziApiSample {
+	static class Program {
+		/// <summary>
+		/// The main entry point of the application.
+		/// </summary>
+		[STAThread]
+		static void Main() {
+			Application.Run(new AppForm());
+		}
+	}
+}
