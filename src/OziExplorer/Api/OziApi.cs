@@ -139,10 +139,17 @@ namespace OziExplorer.Api {
 		}
 
 		/// <summary>
-		/// Whether OziExplorer runs
+		/// Whether OziExplorer runs; false too when OziAPI.dll can't be loaded, so that the form
+		/// that opened after a failed Init tells so.
 		/// </summary>
 		public static bool IsRunning {
-			get { return ozi_find() == 0; }
+			get {
+				try {
+					return ozi_find() == 0;
+				} catch (DllNotFoundException) {
+					return false;
+				}
+			}
 		}
 
 		public static string OziVersion {
