@@ -105,7 +105,8 @@ int ozi_load_map(const char *file) {
 		}
 		fclose(f);
 	}
-	if (ok && n == 5) {
+	ok = ok && n == 5;
+	if (ok) {
 		snprintf(map_file, sizeof map_file, "%s", file);
 		snprintf(map_datum, sizeof map_datum, "%s", datum);
 		snprintf(map_folder, sizeof map_folder, "%s", file);
@@ -115,7 +116,7 @@ int ozi_load_map(const char *file) {
 			map_folder[0] = 0;
 	}
 	pthread_mutex_unlock(&lock);
-	return ok && n == 5 ? 0 : -1;
+	return ok ? 0 : -1;
 }
 
 int ozi_on_click(click_cb callback) { LOCKED(on_click = callback); }
