@@ -189,14 +189,17 @@ namespace OziApiSample {
 			}
 		}
 
+		private Thread nmeaThread;
 		/// <summary>
 		/// Called when a user clicks Send NMEA button.
 		/// </summary>
 		private void buttonSendNMEA_Click(object sender, EventArgs e) {
-			// The replay runs on its own thread so the UI stays responsive; each click starts
-			// another thread, and they then send to Ozi at the same time.
-			Thread th = new Thread(new ThreadStart(NmeaThreadProc));
-			th.Start();
+			// The replay runs on its own thread so the UI stays responsive; a click while it
+			// still runs starts no second replay.
+			if (nmeaThread != null && nmeaThread.IsAlive)
+				return;
+			nmeaThread = new Thread(new ThreadStart(NmeaThreadProc));
+			nmeaThread.Start();
 		}
 
 		/// <summary>

@@ -124,16 +124,29 @@ namespace OziApiSample.Tests {
 
 		[Fact]
 		public void SendNmeaLog_FeedsTheMovingMap() {
-			WithForm(delegate(AppForm form) {
-				string last = "$GPRMC,120310,A,5129.8887,N,00001.7423,E,29.2,45.0,120626,1.5,W*6B";
-				string position = string.Format("51.498145 0.029038 speed: {0} heading: {1} alt: {2}", 29.2, 45.0, 29.5);
-				Get<TabControl>(form, "tabControl1").SelectedIndex = 2;
-				Get<Button>(form, "buttonSendNMEA").PerformClick();
-				Pump(delegate { return Text(form, "labelNmeaString") == last && Text(form, "labelPosition") == position; });
-				Assert.Equal(last, Text(form, "labelNmeaString"));
-				Assert.Equal(position, Text(form, "labelPosition"));
-				Assert.True(double.Parse(Text(form, "labelOdometer")) > 0);
-			});
+			int reports = 0;
+			MMpositionHandler count = delegate { reports++; };
+			OziApi.OnMMposition += count;
+			try {
+				WithForm(delegate(AppForm form) {
+					string last = "$GPRMC,120310,A,5129.8887,N,00001.7423,E,29.2,45.0,120626,1.5,W*6B";
+					string position = string.Format("51.498145 0.029038 speed: {0} heading: {1} alt: {2}", 29.2, 45.0, 29.5);
+					Get<TabControl>(form, "tabControl1").SelectedIndex = 2;
+					Get<Button>(form, "buttonSendNMEA").PerformClick();
+					// a click while the log is replayed starts no second replay
+					Get<Button>(form, "buttonSendNMEA").PerformClick();
+					Pump(delegate { return Text(form, "labelNmeaString") == last && Text(form, "labelPosition") == position; });
+					Thread.Sleep(200);
+					Pump(delegate { return true; });
+					Assert.Equal(last, Text(form, "labelNmeaString"));
+					Assert.Equal(position, Text(form, "labelPosition"));
+					Assert.True(double.Parse(Text(form, "labelOdometer")) > 0);
+					// one report for each of the log's 20 $GPRMC sentences
+					Assert.Equal(20, reports);
+				});
+			} finally {
+				OziApi.OnMMposition -= count;
+			}
 		}
 
 		[Fact]
