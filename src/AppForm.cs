@@ -255,6 +255,7 @@ namespace OziApiSample {
 					}
 					finally {
 						gtin.Close();
+						File.Delete(fileName);
 					}
 					// find the start and finish points
 					Gehtsoft.Gis.IO.Text.Ozi.OziWaypoint start = null;
@@ -369,7 +370,7 @@ namespace OziApiSample {
 					}
 					finally {
 						// The temporary track file is deleted even when writing fails. The
-						// waypoint temp file is not deleted here.
+						// waypoint temp file is deleted once it is read.
 						File.Delete(tempFile);
 					}
 				}
