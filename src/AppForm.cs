@@ -161,12 +161,12 @@ namespace OziApiSample {
 				// The first 4 bytes of the "nmea" resource are skipped; ResourceReader returns
 				// byte-array data with a length prefix ahead of the text.
 				MemoryStream ms = new MemoryStream(data, 4, data.Length - 4);
-				StreamReader sceader = new StreamReader(ms, Encoding.ASCII);
+				StreamReader nmeaReader = new StreamReader(ms, Encoding.ASCII);
 				string nmeaString;
 				// Moving map mode is started before any string is sent and always stopped in the
 				// finally block, even when reading the resource throws.
 				OziApi.StartMMApi();
-				while((nmeaString = sceader.ReadLine()) != null) {
+				while((nmeaString = nmeaReader.ReadLine()) != null) {
                     // This runs on a worker thread, so the label is updated through Invoke;
                     // setting Text directly here would be a cross-thread call.
                     if (labelNmeaString.InvokeRequired) {
@@ -180,7 +180,7 @@ namespace OziApiSample {
 					// between NMEA sentences that paces the replay.
 					waitEvent.WaitOne(10, false);
 				}
-				sceader.Close();
+				nmeaReader.Close();
 				ms.Close();
 				reader.Close();
 				s.Close();
