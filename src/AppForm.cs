@@ -115,7 +115,7 @@ namespace OziApiSample {
 				OziApi.EnableObjectClick(true);
 			} else if (args.TabPageIndex == 2) {
 				OziApi.OnMMposition += new MMpositionHandler(PositionChangedHandler);
-				OziApi.OnFirstOdometer += new OedometerHandler(FirstOedometerHandler);
+				OziApi.OnFirstOdometer += new OdometerHandler(FirstOdometerHandler);
 				OziApi.EnableMMposition(true);
 				OziApi.EnableFirstOdometer(true);
 			}
@@ -136,7 +136,7 @@ namespace OziApiSample {
 				OziApi.EnableObjectClick(false);
 			} else if (args.TabPageIndex == 2) {
 				OziApi.OnMMposition -= new MMpositionHandler(PositionChangedHandler);
-				OziApi.OnFirstOdometer -= new OedometerHandler(FirstOedometerHandler);
+				OziApi.OnFirstOdometer -= new OdometerHandler(FirstOdometerHandler);
 				OziApi.EnableMMposition(false);
 				OziApi.EnableFirstOdometer(false);
 			}
@@ -213,7 +213,7 @@ namespace OziApiSample {
 		/// <summary>
 		/// Accept an odometer notification
 		/// </summary>
-		public void FirstOedometerHandler(double distance) {
+		public void FirstOdometerHandler(double distance) {
 			labelOdometer.Text = distance.ToString();
 		}
 

@@ -21,7 +21,7 @@ namespace OziExplorer.Api {
 	/// <summary>
 	/// A distance of an OziExplorer's odometer
 	/// </summary>
-	public delegate void OedometerHandler(double distance);
+	public delegate void OdometerHandler(double distance);
 
 	/// <summary>
 	/// The API of OziExplorer: each member reaches OziExplorer through a function of OziAPI.dll.
@@ -44,7 +44,7 @@ namespace OziExplorer.Api {
 		[DllImport(Dll)] private static extern int ozi_on_dblclick(MouseClickHandler callback);
 		[DllImport(Dll)] private static extern int ozi_on_objclick(ObjectClickHandler callback);
 		[DllImport(Dll)] private static extern int ozi_on_mmposition(MMpositionHandler callback);
-		[DllImport(Dll)] private static extern int ozi_on_odometer1(OedometerHandler callback);
+		[DllImport(Dll)] private static extern int ozi_on_odometer1(OdometerHandler callback);
 		[DllImport(Dll)] private static extern int ozi_mm_start();
 		[DllImport(Dll)] private static extern int ozi_mm_send(string nmea);
 		[DllImport(Dll)] private static extern int ozi_mm_stop();
@@ -77,7 +77,7 @@ namespace OziExplorer.Api {
 		/// <summary>
 		/// Occurs when the first odometer changes
 		/// </summary>
-		public static event OedometerHandler OnFirstOdometer;
+		public static event OdometerHandler OnFirstOdometer;
 
 		// The callbacks handed to OziAPI.dll stay in these fields, so that the collector leaves them.
 		private static readonly MouseClickHandler clickCallback = delegate(string type, int x, int y, double lat, double lon, string zone, double easting, double northing) {
@@ -92,7 +92,7 @@ namespace OziExplorer.Api {
 		private static readonly MMpositionHandler positionCallback = delegate(double lat, double lon, double speed, double heading, double magvar, double altitude) {
 			Raise(delegate { if (OnMMposition != null) OnMMposition(lat, lon, speed, heading, magvar, altitude); });
 		};
-		private static readonly OedometerHandler odometerCallback = delegate(double distance) {
+		private static readonly OdometerHandler odometerCallback = delegate(double distance) {
 			Raise(delegate { if (OnFirstOdometer != null) OnFirstOdometer(distance); });
 		};
 
