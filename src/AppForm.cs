@@ -176,7 +176,7 @@ namespace OziApiSample {
                         labelNmeaString.Text = nmeaString;
                     }
                     OziApi.SendMMString(nmeaString);
-					// waitEvent is never signalled in the shown code, so this is a 10 ms pause
+					// waitEvent is never signalled, so this is a 10 ms pause
 					// between NMEA sentences that paces the replay.
 					waitEvent.WaitOne(10, false);
 				}
