@@ -14,7 +14,7 @@ namespace OziApiSample.Tests {
 	/// <summary>
 	/// The program's jobs, through AppForm as Program makes it, against the stand-in for OziExplorer.
 	/// </summary>
-	public class JobTests {
+	public class AppFormTests {
 		// One line of OziExplorer's user (stubs/OziAPI)
 		[DllImport("OziAPI.dll")]
 		private static extern int ozi_user(string line);
